@@ -8,7 +8,7 @@ public class MaterialChange : MonoBehaviour
     public Material[] mats;
     public int index; 
 
-    void start()
+    void Start()
     {
         gameObject.GetComponent<Renderer>().material = mats[index];
     }

@@ -23,9 +23,9 @@ public class csBlock : MonoBehaviour
     {
         // Waits a frame so Start has set catTf before the first position check.
         yield return new WaitForEndOfFrame();
-        // Only polls while in ORIGINAL or ZIGZAG mode; in any other mode the coroutine ends and
+        // Only polls while in JUMP or ZIGZAG mode; in any other mode the coroutine ends and
         // the block stays active.
-        while (csGameManager.Inst.mode == csGameManager.MODE.ORIGINAL || csGameManager.Inst.mode == csGameManager.MODE.ZIGZAG)
+        while (csGameManager.Inst.mode == csGameManager.MODE.JUMP || csGameManager.Inst.mode == csGameManager.MODE.ZIGZAG)
         {
             // Hidden once the player is at least 2 units past it on x, e.g. player at 10 and block
             // at 8.

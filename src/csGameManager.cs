@@ -541,7 +541,7 @@ public class csGameManager : MonoBehaviour
         }
         else
         {
-            prizeToGoLbl.text = (Linguist.Inst.currentLanguage == SystemLanguage.English) ? csData.Inst.Gem.ToString() + "/" + csData.Inst.PrizePrice.ToString() + " to Gacha" : "뽑기까지 " + csData.Inst.Gem.ToString() + "/" + csData.Inst.PrizePrice.ToString();
+            prizeToGoLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? csData.Inst.Gem.ToString() + "/" + csData.Inst.PrizePrice.ToString() + " to Gacha" : "뽑기까지 " + csData.Inst.Gem.ToString() + "/" + csData.Inst.PrizePrice.ToString();
         }             
     }
 

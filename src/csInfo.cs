@@ -22,7 +22,7 @@ public class csInfo : MonoBehaviour
     public string GetReadyToAD()
     {
         // Any language other than English gets the Korean message.
-        return (Linguist.Inst.currentLanguage == Language.English) ? "After a moment, please try again" : "잠시 후에 다시 시도해주세요";
+        return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "After a moment, please try again" : "잠시 후에 다시 시도해주세요";
 
     }
 }

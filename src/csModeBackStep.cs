@@ -42,7 +42,7 @@ public class csModeBackStep : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.HOLD_TO_BACK);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RELEASE_TO_BACK);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == Language.English) ? "Now : " : "현재 : ";
+        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
         currenModelLbl.text += Linguist.Inst.GetString(StringUID.MODE_STEP_BACK);
 
         xBlockList[0] = 0f;

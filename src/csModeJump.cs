@@ -21,7 +21,7 @@ public class csModeJump : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.JUMP);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RUN);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == Language.English) ? "Now : " : "현재 : ";
+        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
         currenModelLbl.text += Linguist.Inst.GetString(StringUID.MODE_JUMP);
     }
 

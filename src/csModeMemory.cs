@@ -53,7 +53,7 @@ public class csModeMemory : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.LEFTWARD);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RIGHTWARD);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == Language.English) ? "Now : " : "현재 : ";
+        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
         currenModelLbl.text += Linguist.Inst.GetString(StringUID.MEMORY);
 
         // 99 blocks are created directly rather than from the pool and reused in a ring by
