@@ -233,6 +233,11 @@ public static class Host
         World.Frame();
     }
 
+    static string F(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
+    }
+
     // The screen: game and UI state, the active labels, where the panels stand, the cat.
     public static string Show()
     {
@@ -240,9 +245,21 @@ public static class Host
         csGameManager m = csGameManager.Inst;
         if (m)
         {
-            sb.AppendLine("game " + m.gState + ", ui " + m.uiState + ", mode " + m.mode + ", score " + m.Record + ", gems " + csData.Inst.Gem + ", time " + m.Guage.CurTime.ToString("0.0", CultureInfo.InvariantCulture));
+            sb.AppendLine("game " + m.gState + ", ui " + m.uiState + ", mode " + m.mode + ", score " + m.Record + ", gems " + csData.Inst.Gem + ", time " + F(m.Guage.CurTime));
             foreach (GameObject p in panels)
                 sb.AppendLine("panel " + p.name + (p.activeInHierarchy ? " at " + p.transform.position : " hidden"));
+            float[] x = m.modeStepBack.XBlockList;
+            BetterList<int> ahead = m.HeightList;
+            if (m.mode == csGameManager.MODE.STEP_BACK && x != null)
+                sb.AppendLine("blocks at x " + F(x[0]) + " (the cat's) and " + F(x[1]) + " (the target)");
+            // The memory route is seen only while its blocks show.
+            else if (ahead != null && (m.mode != csGameManager.MODE.MEMORY || m.BlockList[0].activeSelf))
+            {
+                sb.Append(m.mode == csGameManager.MODE.JUMP ? "stair heights from the cat's block:" : "turns ahead:");
+                for (int i = 0; i < System.Math.Min(5, ahead.size); i++)
+                    sb.Append(m.mode == csGameManager.MODE.JUMP ? " " + ahead[i] : ahead[i] == 1 ? " +x" : " +z");
+                sb.AppendLine();
+            }
             Transform cat = m.unitSc.CatTf;
             sb.AppendLine("cat " + cat.name + " at " + cat.position + ", " + cat.GetComponent<Animator>().state + (cat.gameObject.activeSelf ? "" : " (hidden)"));
         }
