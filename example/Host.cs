@@ -261,6 +261,8 @@ public static class Host
                 sb.AppendLine();
             }
             Transform cat = m.unitSc.CatTf;
+            GameObject pulled = GameObject.FindWithTag("Summon");
+            if (pulled) sb.AppendLine("gacha cat " + pulled.name);
             sb.AppendLine("cat " + cat.name + " at " + cat.position + ", " + cat.GetComponent<Animator>().state + (cat.gameObject.activeSelf ? "" : " (hidden)"));
         }
         foreach (UILabel l in UnityEngine.Object.FindObjectsOfType<UILabel>())

@@ -47,10 +47,15 @@ static class Game
     // What the game prints while the commands run.
     public static string Output(params string[] commands)
     {
+        return Output(() => Run(commands));
+    }
+
+    public static string Output(Action action)
+    {
         StringWriter writer = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(writer);
-        try { Run(commands); }
+        try { action(); }
         finally { Console.SetOut(console); }
         return writer.ToString();
     }
