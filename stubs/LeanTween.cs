@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeOutQuad, easeSpring }
+public enum LeanTweenType { easeOutQuad, easeSpring }
 
 public class LTDescr
 {

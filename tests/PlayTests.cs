@@ -18,9 +18,12 @@ public class PlayTests
         Assert.Equal(5, M.HeightList.size);
         float time = M.Guage.CurTime;
         int next = M.HeightList[1];
+        Vector3 cam = Camera.main.transform.position;
+        Assert.Equal(1.25f, Camera.main.orthographicSize);
 
         Game.Run(Game.RightTouch(), "wait 0.2");
         Assert.Equal(1, M.Record);
+        Assert.Equal(cam.x + 0.3f, Camera.main.transform.position.x, 3);
         Assert.Equal(0.3f, M.unitSc.CatTf.position.x, 3);
         Assert.Equal(next * 0.3f, M.unitSc.CatTf.position.y, 3);
         Assert.Equal(time + 0.2f - 13 / 60f, M.Guage.CurTime, 3);
@@ -176,12 +179,13 @@ public class PlayTests
     {
         Game.Start();
         Game.Play(MODE.JUMP);
+        Transform first = Object.FindObjectsOfType<csBlock>().Single(b => b.transform.position.x == 0f).transform;
         for (int i = 0; i < 8; i++) Game.Run(Game.RightTouch());
         Game.Run("wait 1.1");
         float cat = M.unitSc.CatTf.position.x;
         Assert.DoesNotContain(Object.FindObjectsOfType<csBlock>(), b => cat - b.transform.position.x >= 2f);
         Assert.Contains(Object.FindObjectsOfType<csBlock>(), b => b.transform.position.x > cat);
-        Assert.Equal(0f, csObjectPool.Inst.GetBlock().position.x);
+        Assert.Same(first, csObjectPool.Inst.GetBlock());
     }
 
     [Fact]

@@ -244,7 +244,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
         public Transform FindChild(string name) { return children.Find(c => c.name == name); }
-        public Transform GetChild(int index) { return children[index]; }
         public void Translate(Vector3 translation) { position = position + translation; }
     }
 }

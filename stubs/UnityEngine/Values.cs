@@ -64,7 +64,7 @@ namespace UnityEngine
         public static float deltaTime { get { return 1f / 60f; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -72,7 +72,7 @@ namespace UnityEngine
         public Vector2 position;
     }
 
-    public enum KeyCode { None, Escape, LeftShift }
+    public enum KeyCode { Escape, LeftShift }
 
     public static class Input
     {
@@ -117,7 +117,7 @@ namespace UnityEngine
 
     public enum SystemLanguage { English, Korean }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
