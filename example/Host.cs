@@ -142,6 +142,7 @@ public static class Host
         sound.clips = Enumerable.Range(0, 11).Select(i => new AudioClip("sound" + i)).ToArray();
         sound.sfxSource = go.AddComponent<AudioSource>();
         sound.bgmSource = go.AddComponent<AudioSource>();
+        sound.bgmSource.clip = new AudioClip("music");
         m.modeJump = go.AddComponent<csModeJump>();
         m.modeZigzag = go.AddComponent<csModeZigzag>();
         m.modeStepBack = go.AddComponent<csModeBackStep>();
