@@ -25,8 +25,10 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
+            int first = World.objects.Count;
             GameObject copy = World.Clone((GameObject)original, null, new Dictionary<Object, Object>());
-            World.Wake(copy);
+            // The copy and its children, in creation order.
+            foreach (GameObject go in World.objects.GetRange(first, World.objects.Count - first)) World.Wake(go);
             return copy;
         }
 
