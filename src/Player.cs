@@ -43,9 +43,9 @@ public class Player : MonoBehaviour
         anim.SetFloat("inputV" , inputV);
         anim.SetBool("run" , run);
 
-        // Example: inputV 1 at deltaTime 0.02 gives 50 * 0.02 = 1, or 3 while running.
-        float speedV = inputV * 50.0f * Time.deltaTime;
-        float speedH = inputH * 20.0f * Time.deltaTime;
+        // Velocity is in units a second, at any frame rate: inputV 1 gives 1, or 3 while running.
+        float speedV = inputV * 1.0f;
+        float speedH = inputH * 0.4f;
 
         // Sideways movement and running only apply while moving forward; standing or backing up
         // drops strafing.

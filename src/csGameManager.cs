@@ -648,6 +648,8 @@ public class csGameManager : MonoBehaviour
     {
         if(uiState != UI_STATE.WAIT) return;
         sfxSc.PlaySound(0);
+        // The run keeps the cat spawned from the saved id, not one browsed since.
+        lastID = csData.Inst.GetInt(csWords.LAST_CHAR);
         uiState = UI_STATE.PLAY;
         System.GC.Collect();
         Resources.UnloadUnusedAssets();

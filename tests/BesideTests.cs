@@ -40,14 +40,13 @@ public class BesideTests
         Game.Start();
         Game.Run("scene 1", "wait 0.1", "axis 1 1");
         Player player = Object.FindObjectOfType<Player>();
-        float dt = Time.deltaTime;
-        Assert.Equal(new Vector3(20f * dt, 0f, 50f * dt).ToString(), player.rbody.velocity.ToString());
+        Assert.Equal(new Vector3(0.4f, 0f, 1f).ToString(), player.rbody.velocity.ToString());
         Assert.Equal(1f, player.anim.parameters["inputH"]);
         Game.Run("hold leftshift");
-        Assert.Equal(new Vector3(60f * dt, 0f, 150f * dt).ToString(), player.rbody.velocity.ToString());
+        Assert.Equal(new Vector3(1.2f, 0f, 3f).ToString(), player.rbody.velocity.ToString());
         Assert.Equal(true, player.anim.parameters["run"]);
         Game.Run("axis 1 -1");
-        Assert.Equal(new Vector3(0f, 0f, -50f * dt).ToString(), player.rbody.velocity.ToString());
+        Assert.Equal(new Vector3(0f, 0f, -1f).ToString(), player.rbody.velocity.ToString());
         Game.Run("key 1");
         Assert.Equal("idle", player.anim.state);
     }

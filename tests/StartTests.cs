@@ -42,6 +42,11 @@ public class StartTests
         Game.Run("send 3 OnTriggerEnter Detector", "wait 0.5");
         Assert.Equal(-2000f, Game.Manager.selectGo.transform.localPosition.x);
         Assert.Equal(Vector3.one * 720f, Game.Manager.charaHolder.FindChild("3").FindChild("cu_cat").localScale);
+        // A run started after browsing the locked cat is the saved cat's, and so is the next.
+        Game.Run("send GameManager TapToStart TapToStart", "wait 0.6");
+        Game.Run(Game.WrongTouch(), "wait 1.5", "key escape", "wait 0.1");
+        Assert.Equal("cat2(Clone)", Game.Manager.unitSc.name);
+        Assert.Equal(2, csData.Inst.GetInt(csWords.LAST_CHAR));
 
         csData.Inst.Set(csWords.IS_CHARA_UNLOCKED + 3, true);
         Game.Run("send 3 OnTriggerEnter Detector", "wait 0.5");
