@@ -6,17 +6,17 @@ public class csBlock : MonoBehaviour
     private Transform blockTf;
     private GameObject blockGo;
     private const string hidingStr = "Hiding";
-    private const string plarTagStr = "Player";
+    private const string playerTagStr = "Player";
 
     private void Awake()
     {
-        blockGo = base.gameObject;
-        blockTf = base.transform;
+        blockGo = gameObject;
+        blockTf = transform;
     }
 
     private void OnEnable()
     {
-        base.StartCoroutine(hidingStr);
+        StartCoroutine(hidingStr);
     }
 
     System.Collections.IEnumerator Hiding()
@@ -38,7 +38,7 @@ public class csBlock : MonoBehaviour
     }
 
     private void Start() {
-        GameObject plrGo = GameObject.FindWithTag(plarTagStr);
+        GameObject plrGo = GameObject.FindWithTag(playerTagStr);
         catTf = plrGo.transform;
     }
 }
