@@ -21,7 +21,7 @@ public class csData : MonoBehaviour
         {
             if (inst == null)
             {
-                inst = (UnityEngine.Object.FindObjectOfType<csData>());
+                inst = FindObjectOfType<csData>();
             }
             return inst;
         }
