@@ -25,7 +25,7 @@ public class csModeBackStep : MonoBehaviour
         tutor1 = GameObject.Find("RightHandTutorLabel");
         UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
         tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currenModelLbl = tutor1.GetComponent<UILabel>();
+        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
 
         // Index 0 is the block the dog stands on, index 1 is the target block ahead.
         xBlockList = new float[2];
@@ -42,8 +42,8 @@ public class csModeBackStep : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.HOLD_TO_BACK);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RELEASE_TO_BACK);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
-        currenModelLbl.text += Linguist.Inst.GetString(StringUID.MODE_STEP_BACK);
+        currentModeLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
+        currentModeLbl.text += Linguist.Inst.GetString(StringUID.MODE_STEP_BACK);
 
         xBlockList[0] = 0f;
 

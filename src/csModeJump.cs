@@ -11,7 +11,7 @@ public class csModeJump : MonoBehaviour
         tutor1 = GameObject.Find("RightHandTutorLabel");
         UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
         tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currenModelLbl = tutor1.GetComponent<UILabel>();
+        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
 
         csGameManager.Inst.HeightList = new BetterList<int>();
 
@@ -21,8 +21,8 @@ public class csModeJump : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.JUMP);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RUN);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
-        currenModelLbl.text += Linguist.Inst.GetString(StringUID.MODE_JUMP);
+        currentModeLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
+        currentModeLbl.text += Linguist.Inst.GetString(StringUID.MODE_JUMP);
     }
 
     public void CreateBlock()

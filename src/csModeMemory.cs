@@ -29,7 +29,7 @@ public class csModeMemory : MonoBehaviour
         tutor1 = GameObject.Find("RightHandTutorLabel");
         UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
         tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currenModelLbl = tutor1.GetComponent<UILabel>();
+        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
 
         memoryList = new BetterList<bool>();
         csGameManager.Inst.BlockList = new BetterList<GameObject>();
@@ -53,8 +53,8 @@ public class csModeMemory : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.LEFTWARD);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RIGHTWARD);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
-        currenModelLbl.text += Linguist.Inst.GetString(StringUID.MEMORY);
+        currentModeLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
+        currentModeLbl.text += Linguist.Inst.GetString(StringUID.MEMORY);
 
         // 99 blocks are created directly rather than from the pool and reused in a ring by
         // blockID.

@@ -11,7 +11,7 @@ public class csModeZigzag : MonoBehaviour
         tutor1 = GameObject.Find("RightHandTutorLabel");
         UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
         tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currenModelLbl = tutor1.GetComponent<UILabel>();
+        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
 
         csGameManager.Inst.HeightList = new BetterList<int>();
 
@@ -29,8 +29,8 @@ public class csModeZigzag : MonoBehaviour
 
         leftHandLbl.text = Linguist.Inst.GetString(StringUID.LEFTWARD);
         rightHandLbl.text = Linguist.Inst.GetString(StringUID.RIGHTWARD);
-        currenModelLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
-        currenModelLbl.text += Linguist.Inst.GetString(StringUID.MODE_ZIGZAG);
+        currentModeLbl.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Now : " : "현재 : ";
+        currentModeLbl.text += Linguist.Inst.GetString(StringUID.MODE_ZIGZAG);
     }
 
     public void CreateBlock()
