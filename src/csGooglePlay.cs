@@ -42,7 +42,7 @@ public class csGooglePlay : MonoBehaviour
     }
     #endregion
     #region FunctionCalls
-    public void SummitScore(int score)
+    public void SubmitScore(int score)
     {
         // Scores are dropped silently when not connected; the first successful sign-in later
         // resubmits stored bests.

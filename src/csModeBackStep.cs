@@ -202,7 +202,7 @@ public class csModeBackStep : MonoBehaviour
             bestRecord = csGameManager.Inst.Record;
             csGameManager.Inst.newGo.SetActive(true);
             csData.Inst.Set(csWords.STEPBACK_RECORD, bestRecord);
-            csGooglePlay.Inst.SummitScore(bestRecord);
+            csGooglePlay.Inst.SubmitScore(bestRecord);
         }
 
         csGameManager.Inst.curLbl.text = csGameManager.Inst.Record.ToString();

@@ -139,7 +139,7 @@ public class csModeJump : MonoBehaviour
             bestRecord = csGameManager.Inst.Record;
             csGameManager.Inst.newGo.SetActive(true);
             csData.Inst.Set(csWords.RECORD, bestRecord);
-            csGooglePlay.Inst.SummitScore(bestRecord);
+            csGooglePlay.Inst.SubmitScore(bestRecord);
         }
 
         csGameManager.Inst.curLbl.text = csGameManager.Inst.Record.ToString();

@@ -276,7 +276,7 @@ public class csModeMemory : MonoBehaviour
             bestRecord = csGameManager.Inst.Record;
             csGameManager.Inst.newGo.SetActive(true);
             csData.Inst.Set(csWords.MEMORY_RECORD, bestRecord);
-            csGooglePlay.Inst.SummitScore(bestRecord);
+            csGooglePlay.Inst.SubmitScore(bestRecord);
         }
 
         csGameManager.Inst.curLbl.text = csGameManager.Inst.Record.ToString();

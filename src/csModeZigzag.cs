@@ -124,7 +124,7 @@ public class csModeZigzag : MonoBehaviour
             bestRecord = csGameManager.Inst.Record;
             csGameManager.Inst.newGo.SetActive(true);
             csData.Inst.Set(csWords.ZIGZAG_RECORD, bestRecord);
-            csGooglePlay.Inst.SummitScore(bestRecord);
+            csGooglePlay.Inst.SubmitScore(bestRecord);
         }
 
         csGameManager.Inst.curLbl.text = csGameManager.Inst.Record.ToString();
