@@ -280,8 +280,8 @@ public class csGameManager : MonoBehaviour
         }
         UIPanel uiPanel = charaHolder.GetComponent<UIPanel>();
         uiPanel.baseClipRegion = new Vector4(0, 0, (scrollViewChild - 1) * size, size);
-        uiPanel.clipOffset = new Vector2((int)lastID * size, 0);
-        charaHolder.localPosition = new Vector3((int)lastID * -size, 0, -100);
+        uiPanel.clipOffset = new Vector2(lastID * size, 0);
+        charaHolder.localPosition = new Vector3(lastID * -size, 0, -100);
     }
 
     public void GemUpdate()
