@@ -1,4 +1,3 @@
-using ConsIntLite;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 

@@ -1,4 +1,3 @@
-using ConsIntLite;
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
