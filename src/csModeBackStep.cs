@@ -20,12 +20,12 @@ public class csModeBackStep : MonoBehaviour
 
     public void Preset()
     {
-        GameObject tutor1 = GameObject.Find("LeftHandTutorLabel");
-        UILabel leftHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("RightHandTutorLabel");
-        UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
+        GameObject labelGo = GameObject.Find("LeftHandTutorLabel");
+        UILabel leftHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("RightHandTutorLabel");
+        UILabel rightHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("CurrentModeLbl");
+        UILabel currentModeLbl = labelGo.GetComponent<UILabel>();
 
         // Index 0 is the block the dog stands on, index 1 is the target block ahead.
         xBlockList = new float[2];
@@ -77,9 +77,9 @@ public class csModeBackStep : MonoBehaviour
 
             Transform gem = csObjectPool.Inst.GetGem();
             gem.position = structVec;
-            GameObject gemBlock = gem.gameObject;
-            gemBlock.SetActive(true);
-            csGameManager.Inst.GemList.Add(gemBlock);
+            GameObject gemGo = gem.gameObject;
+            gemGo.SetActive(true);
+            csGameManager.Inst.GemList.Add(gemGo);
         }
         else csGameManager.Inst.LocInfoList.Add(0);
 

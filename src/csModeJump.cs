@@ -6,12 +6,12 @@ public class csModeJump : MonoBehaviour
 
     public void Preset()
     {
-        GameObject tutor1 = GameObject.Find("LeftHandTutorLabel");
-        UILabel leftHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("RightHandTutorLabel");
-        UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
+        GameObject labelGo = GameObject.Find("LeftHandTutorLabel");
+        UILabel leftHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("RightHandTutorLabel");
+        UILabel rightHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("CurrentModeLbl");
+        UILabel currentModeLbl = labelGo.GetComponent<UILabel>();
 
         csGameManager.Inst.HeightList = new BetterList<int>();
 

@@ -24,12 +24,12 @@ public class csModeMemory : MonoBehaviour
         // section increments it first.
         memoryThreshold = memoryThresholds.Length * -1 + 9;
 
-        GameObject tutor1 = GameObject.Find("LeftHandTutorLabel");
-        UILabel leftHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("RightHandTutorLabel");
-        UILabel rightHandLbl = tutor1.GetComponent<UILabel>();
-        tutor1 = GameObject.Find("CurrentModeLbl");
-        UILabel currentModeLbl = tutor1.GetComponent<UILabel>();
+        GameObject labelGo = GameObject.Find("LeftHandTutorLabel");
+        UILabel leftHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("RightHandTutorLabel");
+        UILabel rightHandLbl = labelGo.GetComponent<UILabel>();
+        labelGo = GameObject.Find("CurrentModeLbl");
+        UILabel currentModeLbl = labelGo.GetComponent<UILabel>();
 
         memoryList = new BetterList<bool>();
         csGameManager.Inst.BlockList = new BetterList<GameObject>();
@@ -60,8 +60,8 @@ public class csModeMemory : MonoBehaviour
         // blockID.
         for (int i = 0; i < 99; i++)
         {
-            GameObject memory = GameObject.Instantiate(csObjectPool.Inst.blockPool.pooledObject) as GameObject;
-            csGameManager.Inst.BlockList.Add(memory);
+            GameObject block = GameObject.Instantiate(csObjectPool.Inst.blockPool.pooledObject) as GameObject;
+            csGameManager.Inst.BlockList.Add(block);
         }
 
         for (int i = 0; i < csGameManager.Inst.BlockList.size; i++)
